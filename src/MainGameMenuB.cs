@@ -1619,7 +1619,7 @@ public class MainGameMenuB : MonoBehaviour
 
     public void PressOpenSpinWheel()
     {
-        gameOverPanel.spinButton.SetActive(false);
+        gameOverPanel.spinButton.gameObject.SetActive(false);
         spinWheelMenu.gameObject.SetActive(true);
         spinWheelMenu.SetupPrize();
         spinWheelMenu.MoveIn();

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class BgSprite : MonoBehaviour {
+
+    public float heightDelta;
+    public float widthDelta;
+    public float screenScale = 1.0f;
+
+    void Awake()
+    {
+        // The reference screen is 640 x 1136 pixels, 6.4 x 11.36 world units.
+        float width = Screen.width;
+        float height = Screen.height;
+
+        heightDelta = 0;
+        widthDelta = 0;
+        screenScale = 1.0f;
+
+        if ((long)Screen.height * 640 > (long)Screen.width * 1136)
+        {
+            heightDelta = 6.4f * height / width - 11.36f;
+        }
+        else if ((long)Screen.height * 640 < (long)Screen.width * 1136)
+        {
+            widthDelta = 11.36f * width / height - 6.4f;
+            screenScale = (6.4f + widthDelta) / 6.4f;
+        }
+
+        Vector3 scale = transform.localScale;
+        scale.x = screenScale;
+        scale.y = screenScale;
+        transform.localScale = scale;
+    }
+}

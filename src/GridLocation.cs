@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GridLocation
+{
+    public Vector2 pos;
+    public bool occupied;
+}
