@@ -300,7 +300,6 @@ public static class GameScene
         GameObject catalog = Menu("FoodCatalogMenu", c, "uimovein", "uimoveout", 0.5f,
             Ev(0.45f, "PrepareTutorial"), Ev(0.5f, "DoneMoveIn"));
         FoodCatalogMenu catalogMenu = catalog.AddComponent<FoodCatalogMenu>();
-        catalogMenu.optimize = false;
         catalogMenu.resultUI = result;
         catalogMenu.bgObj1 = Ui("BgNormal", catalog.transform, 0, 0);
         catalogMenu.bgObj1.AddComponent<SpriteRenderer>().sprite = Sp("catalog_row");
@@ -308,9 +307,13 @@ public static class GameScene
         catalogMenu.bgObj2 = Ui("BgSelected", catalog.transform, 0, 0);
         catalogMenu.bgObj2.AddComponent<SpriteRenderer>().sprite = Sp("catalog_row_selected");
         catalogMenu.bgObj2.SetActive(false);
-        catalogMenu.foodView = (RectTransform)Ui("FoodView", catalog.transform, 0, -40).transform;
+        // The food list's view: its origin is its top edge, where the scroll panel is anchored (the row culling counts
+        // from there); its ScrollRect brings the panel back from where Load puts it.
+        catalogMenu.foodView = (RectTransform)Ui("FoodView", catalog.transform, 0, 410).transform;
+        catalogMenu.foodView.sizeDelta = new Vector2(640, 880);
         catalogMenu.foodView.gameObject.SetActive(false);
         catalogMenu.scrollPanel = (RectTransform)Ui("FoodScroll", catalogMenu.foodView, 0, 0).transform;
+        catalogMenu.foodView.gameObject.AddComponent<ScrollRect>().content = catalogMenu.scrollPanel;
         catalogMenu.ingrView = (RectTransform)Ui("IngrView", catalog.transform, 0, -40).transform;
         IngrCatalogMenu ingrCatalog = catalogMenu.ingrView.gameObject.AddComponent<IngrCatalogMenu>();
         ingrCatalog.scrollPanel = (RectTransform)Ui("IngrScroll", catalogMenu.ingrView, 0, 0).transform;

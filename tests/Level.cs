@@ -40,4 +40,11 @@ static class Level
     {
         Engine.Tap(GameObject.Find(name));
     }
+
+    // Plays a round out untouched, to the results screen.
+    public static void Results()
+    {
+        Load();
+        Engine.Run(36f);
+    }
 }

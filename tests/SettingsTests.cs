@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Issue 11: the settings panel, opened from the round's settings button.
+public class SettingsTests
+{
+    static SettingMenu Open()
+    {
+        Level.Tap("BtnSettings");
+        Engine.Run(0.5f);
+        return Level.Get<SettingMenu>("SettingMenu");
+    }
+
+    static IEnumerable<AudioSource> Effects()
+    {
+        return new[] { "GameAudioEffect", "UIAudio", "ClickAudio", "SpinAudio" }.SelectMany(n => GameObject.Find(n).GetComponents<AudioSource>());
+    }
+
+    [Fact]
+    public void SoundButtonMutesTheEffectsAndALaterLoadKeepsIt()
+    {
+        Level.Load();
+        Open();
+        Level.Tap("TglSetSound");
+        Assert.Equal(0, PlayerPrefs.GetInt("sound"));
+        Assert.All(Effects(), s => Assert.True(s.mute));
+
+        Application.LoadLevelAsync(0);
+        Engine.Run(0.1f);
+        Assert.All(Effects(), s => Assert.True(s.mute));
+        SettingMenu menu = Open();
+        Assert.False(menu.soundToggle.isOn);
+        Assert.False(menu.soundIcon.isOn);
+
+        Level.Tap("TglSetSound");
+        Assert.Equal(1, PlayerPrefs.GetInt("sound"));
+        Assert.All(Effects(), s => Assert.False(s.mute));
+    }
+
+    [Fact]
+    public void MusicButtonStoresTheChoiceAndFadesOutOrPlaysTheMusic()
+    {
+        Level.Load();
+        SettingMenu menu = Open();
+        Animator music = Level.Get<Animator>("SoundManager");
+
+        Level.Tap("TglSetMusic");
+        Assert.Equal(0, PlayerPrefs.GetInt("music"));
+        Assert.Equal("fadeoutmain", music.currentState);
+        Assert.False(menu.musicIcon.isOn);
+
+        Engine.log.Clear();
+        Level.Tap("TglSetMusic");
+        Assert.Equal(1, PlayerPrefs.GetInt("music"));
+        Assert.Equal("fadeinmain", music.currentState);
+        Assert.Contains("audio: music_main", Engine.log);
+    }
+
+    [Theory]
+    [InlineData("BtnSetRate", "market://details?id=YOUR_APP_ID")]
+    [InlineData("BtnSetEmail", "mailto:support@studio.example?subject=Serve%20Up%21%20Support&body=")]
+    [InlineData("BtnSetWebsite", "https://www.facebook.com/examplestudiopage")]
+    public void LinksOpenTheirAddress(string button, string url)
+    {
+        Level.Load();
+        Open();
+
+        Level.Tap(button);
+
+        Assert.Contains("open url: " + url, Engine.log);
+    }
+}
