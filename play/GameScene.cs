@@ -364,7 +364,6 @@ public static class GameScene
         }
         wheelMenu.startButton = Btn("BtnWheelSpin", wheel.transform, 0, -350);
         wheelMenu.startButton.onClick.AddListener(wheelMenu.Spin);
-        Btn("BtnWheelClose", wheel.transform, 250, 480).onClick.AddListener(wheelMenu.PressOK);
         wheelMenu.particles = Ui("WheelParticles", wheel.transform, 0, 50).AddComponent<ParticleSystem>();
         mgm.spinWheelMenu = wheelMenu;
         overMenu.spinner = wheelMenu;
