@@ -47,4 +47,13 @@ static class Level
         Load();
         Engine.Run(36f);
     }
+
+    // Taps the button of the ingredient the animal wants and lets the animal walk there and eat it.
+    public static void Feed()
+    {
+        string want = Get<UnityEngine.UI.Image>("WantView").sprite.name;
+        IngrButton[] buttons = GameObject.Find("MainPanel").GetComponentsInChildren<IngrButton>();
+        Engine.Tap(System.Array.Find(buttons, b => b.IsActiveTarget() && b.GetCurrIngr().name == want).gameObject);
+        Engine.Run(2f);
+    }
 }
