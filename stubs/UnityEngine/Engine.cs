@@ -65,18 +65,12 @@ namespace UnityEngine
             Input.down = pressing;
             Input.up = releasing;
             pressing = releasing = false;
+            // As in Unity, what appeared last frame has its Start before input reaches it.
+            StartAll();
             if (Input.down && pressed != null) Click(pressed);
             pressed = null;
 
-            Component[] list = comps.ToArray();
-            foreach (Component c in list)
-            {
-                MonoBehaviour m = c as MonoBehaviour;
-                if (m == null || m.started || !m.isActiveAndEnabled) continue;
-                m.started = true;
-                IEnumerator routine = Send(m, "Start") as IEnumerator;
-                if (routine != null) m.StartCoroutine(routine);
-            }
+            Component[] list = StartAll();
             foreach (Component c in list)
             {
                 MonoBehaviour m = c as MonoBehaviour;
@@ -95,6 +89,20 @@ namespace UnityEngine
             }
             EndOfFrame();
             Input.down = Input.up = false;
+        }
+
+        static Component[] StartAll()
+        {
+            Component[] list = comps.ToArray();
+            foreach (Component c in list)
+            {
+                MonoBehaviour m = c as MonoBehaviour;
+                if (m == null || m.started || !m.isActiveAndEnabled) continue;
+                m.started = true;
+                IEnumerator routine = Send(m, "Start") as IEnumerator;
+                if (routine != null) m.StartCoroutine(routine);
+            }
+            return list;
         }
 
         public static void Run(float seconds)
