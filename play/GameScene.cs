@@ -201,6 +201,7 @@ public static class GameScene
         boxAnim.AddClip("treasureboxidea", 0.5f);
         boxAnim.AddClip("treasureboxclick", 0.5f);
         boxAnim.AddClip("treasureboxout", 0.5f);
+        boxAnim.Play("treasureboxout"); // the controller's default state: hidden until a serve shows it
         TreasureBox treasure = box.gameObject.AddComponent<TreasureBox>();
         treasure.coinParticleSys = coins;
         treasure.coinAttractor = attractor;
