@@ -12,15 +12,11 @@ public class BgSprite : MonoBehaviour {
         float width = Screen.width;
         float height = Screen.height;
 
-        heightDelta = 0;
-        widthDelta = 0;
-        screenScale = 1.0f;
-
-        if ((long)Screen.height * 640 > (long)Screen.width * 1136)
+        if (height * 640 > width * 1136)
         {
             heightDelta = 6.4f * height / width - 11.36f;
         }
-        else if ((long)Screen.height * 640 < (long)Screen.width * 1136)
+        else if (height * 640 < width * 1136)
         {
             widthDelta = 11.36f * width / height - 6.4f;
             screenScale = (6.4f + widthDelta) / 6.4f;

@@ -56,18 +56,6 @@ namespace UnityEngine
         public void SetInteger(string name, int value) { ints[name] = value; }
         public void SetBool(string name, bool value) { bools[name] = value; }
 
-        public int GetInteger(string name)
-        {
-            int v;
-            return ints.TryGetValue(name, out v) ? v : 0;
-        }
-
-        public bool GetBool(string name)
-        {
-            bool v;
-            return bools.TryGetValue(name, out v) && v;
-        }
-
         internal void Advance(float dt)
         {
             if (clip == null) return;

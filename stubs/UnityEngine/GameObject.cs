@@ -13,12 +13,11 @@ namespace UnityEngine
 
         internal GameObject() { }
 
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             Engine.roots.Add(this);
             AddComponent(typeof(Transform));
-            foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform { get { return tr; } }

@@ -24,13 +24,6 @@ namespace UnityEngine
 
         internal Object Duplicate() { return (Object)MemberwiseClone(); }
 
-        public static Object Instantiate(Object original)
-        {
-            Component c = original as Component;
-            GameObject g = c != null ? c.gameObject : original as GameObject;
-            return Cloner.Clone(original, g != null ? g.transform.position : new Vector3());
-        }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Cloner.Clone(original, position);

@@ -33,15 +33,13 @@ namespace UnityEngine
             eulerAngles = euler + new Vector3(xAngle, yAngle, zAngle);
         }
 
-        public Transform parent { get { return parentT; } set { SetParent(value, true); } }
+        public Transform parent { get { return parentT; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-        public void SetParent(Transform parent) { SetParent(parent, true); }
-
-        public void SetParent(Transform parent, bool worldPositionStays)
+        public void SetParent(Transform parent)
         {
             if (ReferenceEquals(parent, parentT)) return;
             Vector3 wp = position, ws = lossyScale;
@@ -49,11 +47,8 @@ namespace UnityEngine
             if (parentT != null) parentT.children.Remove(this); else Engine.roots.Remove(go);
             parentT = parent;
             if (parent != null) parent.children.Add(this); else if (!go.template) Engine.roots.Add(go);
-            if (worldPositionStays)
-            {
-                position = wp;
-                scale = parent == null ? ws : Div(ws, parent.lossyScale);
-            }
+            position = wp;
+            scale = parent == null ? ws : Div(ws, parent.lossyScale);
             if (was != go.activeInHierarchy) go.Propagate(!was);
         }
 
