@@ -18,9 +18,10 @@ public class GameOverTests
         return Text("TxtRemainSec") + "." + Text("TxtRemainMS");
     }
 
+    // The round's own normal ingredient buttons: a power-up or special that was leaving when the round ended can come back.
     static int ActiveButtons()
     {
-        return GameObject.Find("MainPanel").GetComponentsInChildren<IngrButton>().Length;
+        return GameObject.Find("MainPanel").GetComponentsInChildren<IngrButton>().Count(b => b.IsActiveTarget() && !b.GetIsSpIngr());
     }
 
     [Fact]

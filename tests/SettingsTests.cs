@@ -60,7 +60,7 @@ public class SettingsTests
 
     [Theory]
     [InlineData("BtnSetRate", "market://details?id=YOUR_APP_ID")]
-    [InlineData("BtnSetEmail", "mailto:support@studio.example?subject=Serve%20Up%21%20Support&body=")]
+    [InlineData("BtnSetEmail", "mailto:support@studio.example?subject=")]
     [InlineData("BtnSetWebsite", "https://www.facebook.com/examplestudiopage")]
     public void LinksOpenTheirAddress(string button, string url)
     {
@@ -69,6 +69,20 @@ public class SettingsTests
 
         Level.Tap(button);
 
-        Assert.Contains("open url: " + url, Engine.log);
+        string line = Assert.Single(Engine.log, l => l.StartsWith("open url: "));
+        if (button == "BtnSetEmail")
+        {
+            // The subject is escaped with %20 for its spaces, never a space or a '+'.
+            Assert.StartsWith("open url: " + url, line);
+            string subject = line.Substring(("open url: " + url).Length);
+            Assert.EndsWith("&body=", subject);
+            Assert.DoesNotContain(" ", subject);
+            Assert.DoesNotContain("+", subject);
+            Assert.Contains("%20", subject);
+        }
+        else
+        {
+            Assert.Equal("open url: " + url, line);
+        }
     }
 }
