@@ -28,6 +28,12 @@ public class FoodCatalogMenu : MonoBehaviour {
 			fdList = new ArrayList() ;
 		}
 	}
+	void OnEnable () {
+		// Leaving the menu stops LoadCatalog; coming back builds the rows still missing.
+		if(loaded && !loadingComplete){
+			StartCoroutine(LoadCatalog()) ;
+		}
+	}
 	// Use this for initialization
 	void Start () {
 		sp1=bgObj1.GetComponent<SpriteRenderer>().sprite ;
@@ -78,10 +84,11 @@ public class FoodCatalogMenu : MonoBehaviour {
 		float trail=60f+hdelta*0.5f ;
 		float totalLength = 210*animalMgr.foodList.Length+trail ;
 		scrollPanel.sizeDelta = new Vector2(640,totalLength+trail) ;
-		float posy = totalLength*0.5f-105+trail*0.5f ;
+		float posy = totalLength*0.5f-105+trail*0.5f-210*fdList.Count ;
 		int totalAmount = animalMgr.foodList.Length ;
 		IngrManager ingrMgr=GameObject.Find("IngredientManager").GetComponent<IngrManager>() ;
-		for(int i=0;i<totalAmount;i++){
+		// Rows already built, before the menu was left mid-load, are kept and the rest follow them.
+		for(int i=fdList.Count;i<totalAmount;i++){
 			FoodInfo info=animalMgr.foodList[i] ;
 			GameObject fd = (GameObject)Instantiate(Resources.Load("FoodDisplay"),new Vector3(0,420,0),Quaternion.identity) ;
 			fd.transform.SetParent(scrollPanel.transform) ;

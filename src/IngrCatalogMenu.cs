@@ -28,6 +28,16 @@ public class IngrCatalogMenu : MonoBehaviour {
         }
 	}
 
+    void OnEnable()
+    {
+        // Leaving the view stops LoadCatalog; coming back builds the grid again from the start.
+        if (loading.activeSelf && !loadingComplete)
+        {
+            Reset();
+            StartCoroutine(LoadCatalog());
+        }
+    }
+
     private void Start()
     {
 

@@ -134,4 +134,36 @@ public class CatalogTests
         Assert.Equal("0", salt.amount.text);
         Assert.Same(salt.grayMat, salt.img.material);
     }
+
+    [Fact]
+    public void ACatalogLeftWhileItLoadsIsWholeWhenShownAgain()
+    {
+        Level.Results();
+        int foods = Level.Get<AnimalManager>("AnimalManager").foodList.Length;
+        int items = Level.Get<IngrManager>("IngredientManager").secrets.Count(s => s.rarity != 10);
+        Level.Tap("BtnResultCatalog");
+        FoodCatalogMenu menu = Level.Get<FoodCatalogMenu>("FoodCatalogMenu");
+        IngrCatalogMenu ingrMenu = menu.ingrView.GetComponent<IngrCatalogMenu>();
+        Level.Tap("BtnCatalogBack");
+        Engine.Run(0.2f);
+        // Tapped as the menu slides out, the food tab leaves both views part-built when the menu closes.
+        Level.Tap("BtnCatalogFood");
+        Engine.Run(0.3f);
+        Assert.False(menu.gameObject.activeSelf);
+        Assert.InRange(menu.scrollPanel.childCount, 1, foods - 1);
+        Assert.InRange(ingrMenu.scrollPanel.childCount, 0, items - 1);
+
+        Level.Tap("BtnResultCatalog");
+        Engine.Run(1f);
+        Assert.False(menu.loading.activeSelf);
+        Assert.Equal(foods, menu.scrollPanel.childCount);
+        for (int i = 1; i < foods; i++)
+        {
+            Assert.Equal(Row(menu, i - 1).transform.localPosition.y - 210f, Row(menu, i).transform.localPosition.y, 3);
+        }
+        Level.Tap("BtnCatalogIngr");
+        Engine.Run(1f);
+        Assert.False(ingrMenu.loading.activeSelf);
+        Assert.Equal(items, ingrMenu.scrollPanel.childCount);
+    }
 }
