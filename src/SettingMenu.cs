@@ -29,7 +29,7 @@ public class SettingMenu : MonoBehaviour {
 	}
 	
 	public void ClickRate() {
-		string appid = "YOUR_APP_ID";
+		string appid = "com.examplestudio.animalfood";
 		string storeURL = "market://details?id=" + appid;
 		Application.OpenURL(storeURL);
 	}

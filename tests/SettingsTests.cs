@@ -59,7 +59,7 @@ public class SettingsTests
     }
 
     [Theory]
-    [InlineData("BtnSetRate", "market://details?id=YOUR_APP_ID")]
+    [InlineData("BtnSetRate", "market://details?id=com.examplestudio.animalfood")]
     [InlineData("BtnSetEmail", "mailto:support@studio.example?subject=")]
     [InlineData("BtnSetWebsite", "https://www.facebook.com/examplestudiopage")]
     public void LinksOpenTheirAddress(string button, string url)
