@@ -870,6 +870,7 @@ public class MainGameMenuB : MonoBehaviour
         hurryMode = false;
         monsterMode = false;
         gameAudio.StopMonsterHawl();
+        gameAudio.StopHurry();
         DisableMonsterTut();
 
         monsterMask.DoneMoveOut();
@@ -1097,7 +1098,6 @@ public class MainGameMenuB : MonoBehaviour
         maxIngrCnt = 4;
         AddNewIngrButtons(maxIngrCnt, false);
 
-        gameAudio.BombBlow();
         AssignWantFood(foodAvatar);
         wantView.WindowSwap();
     }
@@ -1202,9 +1202,8 @@ public class MainGameMenuB : MonoBehaviour
     {
         int ingr_index = rand.Next(ingrButtonsList.Count);
         IngrButton info = (IngrButton)ingrButtonsList[ingr_index];
-        // A special ingredient is never the wanted food; the scan runs from the next index to the
-        // end of the list, without wrapping again. The list must hold at least one button or the
-        // indexing above fails.
+        // A special ingredient is never the wanted food; the scan runs on from the next index,
+        // once round the list. The list must hold at least one button or the indexing above fails.
         if (info.GetIsSpIngr())
         {
             ingr_index++;
@@ -1212,9 +1211,9 @@ public class MainGameMenuB : MonoBehaviour
             {
                 ingr_index = 0;
             }
-            for (int i = ingr_index; i < ingrButtonsList.Count; i++)
+            for (int i = ingr_index; i < ingr_index + ingrButtonsList.Count; i++)
             {
-                info = (IngrButton)ingrButtonsList[i];
+                info = (IngrButton)ingrButtonsList[i % ingrButtonsList.Count];
                 if (!info.GetIsSpIngr() && info.assignable)
                 {
                     break;

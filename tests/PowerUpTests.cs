@@ -160,4 +160,32 @@ public class PowerUpTests
             Assert.Equal("1", Level.Get<Text>("TxtIngrCnt").text);
         }
     }
+
+    // Draws the given index, wherever the list ends.
+    class Draw : System.Random
+    {
+        public int index;
+
+        public override int Next(int maxValue)
+        {
+            return index;
+        }
+    }
+
+    [Fact]
+    public void ADrawOnASpecialWithOnlySpecialsAfterItStillWantsANormalIngredient()
+    {
+        System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        FoodProxy animal = Level.Field<FoodProxy>(game, "foodAvatar");
+        Grow("PowerupButton");
+        typeof(MainGameMenuB).GetField("spAppearTime", flags).SetValue(game, 0f);
+        Engine.Frame();
+        IngrButton[] buttons = Buttons().Cast<IngrButton>().ToArray();
+        Assert.True(buttons[buttons.Length - 2].GetIsSpIngr() && buttons[buttons.Length - 1].GetIsSpIngr());
+
+        typeof(MainGameMenuB).GetField("rand", flags).SetValue(game, new Draw { index = buttons.Length - 2 });
+        typeof(MainGameMenuB).GetMethod("AssignWantFood", flags).Invoke(game, new object[] { animal });
+
+        Assert.Contains(buttons, b => !b.GetIsSpIngr() && b.GetCurrIngr() == animal.GetWantIngr());
+    }
 }
