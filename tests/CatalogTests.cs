@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: the food catalog and the ingredient catalog, opened from the results screen.
+// The food catalog and the ingredient catalog, opened from the results screen.
 public class CatalogTests
 {
     static FoodCatalogMenu OpenFoodTab()

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 6: the end of a round, the results screen, replay, pause and the way home.
+// The end of a round, the results screen, replay, pause and the way home.
 public class GameOverTests
 {
     static string Text(string name)

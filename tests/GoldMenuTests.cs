@@ -2,7 +2,7 @@ using OnePF;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: the gold shop, buying through the billing stand-in.
+// The gold shop, buying through the billing stand-in.
 public class GoldMenuTests
 {
     static GoldMenu Open()

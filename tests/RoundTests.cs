@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The round (issue 4), played through the level: feed, serve, treasure, monster and swipe, hurry, growth, empty ground.
+// The round, played through the level: feed, serve, treasure, monster and swipe, hurry, growth, empty ground.
 public class RoundTests
 {
     static Sprite Want(MainGameMenuB m)

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: the settings panel, opened from the round's settings button.
+// The settings panel, opened from the round's settings button.
 public class SettingsTests
 {
     static SettingMenu Open()

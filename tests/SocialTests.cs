@@ -4,7 +4,7 @@ using Soomla.Profile;
 using UnityEngine;
 using Xunit;
 
-// Issue 12: sign-in, the leaderboard, achievements and sharing.
+// Sign-in, the leaderboard, achievements and sharing.
 public class SocialTests
 {
     const string Board = "leaderboard LEADERBOARD_ID_PLACEHOLDER:";

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The start (issue 3): the first run's tutorial, the count-down, a second load, and the console's answers.
+// The start: the first run's tutorial, the count-down, a second load, and the console's answers.
 public class StartTests
 {
     [Fact]
