@@ -79,7 +79,7 @@ public static class GameScene
         gameAudio.bombBlowAudio = Clip("bomb_blow");
         gameAudio.powerUpAudio = Clip("power_up");
         gameAudio.growIngredientAudio = Clip("grow_ingredient");
-        gameAudio.monsterHawlAudio = Clip("monster_howl");
+        gameAudio.monsterHowlAudio = Clip("monster_howl");
         gameAudio.hurryAudio = Clip("hurry");
 
         GameObject uiAudioObj = Root("UIAudio");

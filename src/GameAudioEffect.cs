@@ -12,19 +12,19 @@ public class GameAudioEffect : MonoBehaviour {
     public AudioClip bombBlowAudio;
     public AudioClip powerUpAudio;
     public AudioClip growIngredientAudio;
-    public AudioClip monsterHawlAudio;
+    public AudioClip monsterHowlAudio;
     public AudioClip hurryAudio;
 
     // Three sources on this object: one-shots, the howl loop and the hurry loop.
     private AudioSource source;
-    private AudioSource hawlSource;
+    private AudioSource howlSource;
     private AudioSource hurrySource;
 
     void Awake()
     {
         AudioSource[] sources = GetComponents<AudioSource>();
         source = sources[0];
-        hawlSource = sources[1];
+        howlSource = sources[1];
         hurrySource = sources[2];
     }
 
@@ -81,16 +81,16 @@ public class GameAudioEffect : MonoBehaviour {
         source.PlayOneShot(growIngredientAudio, 1.0f);
     }
 
-    public void MonsterHawl()
+    public void MonsterHowl()
     {
-        hawlSource.clip = monsterHawlAudio;
-        hawlSource.loop = true;
-        hawlSource.Play();
+        howlSource.clip = monsterHowlAudio;
+        howlSource.loop = true;
+        howlSource.Play();
     }
 
-    public void StopMonsterHawl()
+    public void StopMonsterHowl()
     {
-        hawlSource.Stop();
+        howlSource.Stop();
     }
 
     public void Hurry()

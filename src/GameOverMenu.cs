@@ -222,7 +222,7 @@ public class GameOverMenu : MonoBehaviour {
 	public void DoneMoveOut() {
 		gameObject.SetActive(false);
 		
-		mainUI.GetComponent<MainGameMenuB>().StartCoundDown();
+		mainUI.GetComponent<MainGameMenuB>().StartCountDown();
 	}
 	
 	public void CountScore() {

@@ -290,7 +290,7 @@ public class MainGameMenuB : MonoBehaviour
                 foodAvatar.Hurry();
             }
 
-            gameAudio.StopMonsterHawl();
+            gameAudio.StopMonsterHowl();
             gameAudio.MonsterSwipe();
             monsterMask.MoveOut();
 
@@ -580,7 +580,7 @@ public class MainGameMenuB : MonoBehaviour
                             AddNewIngrButtons(1, false);
 
                             gameAudio.TurnMonster();
-                            gameAudio.MonsterHawl();
+                            gameAudio.MonsterHowl();
 
                             comboCounter = 0;
                             monsterMask.ScarySprite();
@@ -869,7 +869,7 @@ public class MainGameMenuB : MonoBehaviour
         endGame = false;
         hurryMode = false;
         monsterMode = false;
-        gameAudio.StopMonsterHawl();
+        gameAudio.StopMonsterHowl();
         gameAudio.StopHurry();
         DisableMonsterTut();
 
@@ -935,7 +935,7 @@ public class MainGameMenuB : MonoBehaviour
         AssignWantFood(foodAvatar);
     }
 
-    public void StartCoundDown()
+    public void StartCountDown()
     {
         startControl.MoveIn();
         gameAudio.CountDown(3);
@@ -1384,7 +1384,7 @@ public class MainGameMenuB : MonoBehaviour
                 
                 soundMgr.FadeOutMainMusic();
                 soundMgr.PlayGameOver();
-                gameAudio.StopMonsterHawl();
+                gameAudio.StopMonsterHowl();
                 gameAudio.StopHurry();
             }
 

@@ -87,7 +87,7 @@ public class PauseMenu : MonoBehaviour {
 		
 		if(replay) {
 			GameObject go = GameObject.Find("MainPanel");
-            go.GetComponent<MainGameMenuB>().StartCoundDown();
+            go.GetComponent<MainGameMenuB>().StartCountDown();
 			replay = false;
 		}
 	}

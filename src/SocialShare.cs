@@ -26,7 +26,7 @@ public class SocialShare : MonoBehaviour {
 	void Init()
 	{	
 		
-		ProfileEvents.OnLoginFinished += (UserProfile user, string paylaod) => {
+		ProfileEvents.OnLoginFinished += (UserProfile user, string payload) => {
 			isFBLoggedIn = true;
 			if(doPublish){
 				// Cleared before posting so a later login does not post the story again.
@@ -35,7 +35,7 @@ public class SocialShare : MonoBehaviour {
 			}
 		};
 
-		ProfileEvents.OnLoginFailed += (Provider provide, string str1, string str2) => {
+		ProfileEvents.OnLoginFailed += (Provider provider, string str1, string str2) => {
 			Debug.Log(str1+str2);
 		};
 
