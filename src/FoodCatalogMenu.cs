@@ -197,18 +197,18 @@ public class FoodCatalogMenu : MonoBehaviour {
 	}
 	
 	void PrepareTutorial(){
-		bool type1=false ;
+		bool doTutorial=false ;
 		if(!PlayerPrefs.HasKey("tutorial2")){
 			PlayerPrefs.SetInt("tutorial2",1) ;
-			type1=true ;
+			doTutorial=true ;
 		}else{
-			int tutnum=PlayerPrefs.GetInt("tutorial2") ;
-			if(tutnum==0){
-				type1=true ;
+			int tut=PlayerPrefs.GetInt("tutorial2") ;
+			if(tut==0){
+				doTutorial=true ;
 			}
 		}
 		
-		if(type1){
+		if(doTutorial){
 			tutorial.SetActive(true) ;
 		}
 	}

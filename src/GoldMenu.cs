@@ -21,13 +21,13 @@ public class GoldMenu : MonoBehaviour {
 	}
 	
 	private void Start() {
-		GameObject go = GameObject.Find("MainScene");
-		if(go != null) {
-			BgSprite sp = go.GetComponent<BgSprite>();
+		GameObject mainScene = GameObject.Find("MainScene");
+		if(mainScene != null) {
+			BgSprite bgSprite = mainScene.GetComponent<BgSprite>();
 
-			Vector3 tt = display.transform.localPosition;
-			float yy = sp.heightDelta*25;
-			display.transform.localPosition = new Vector3(tt.x, yy + tt.y, 1);
+			Vector3 pos = display.transform.localPosition;
+			float delta = bgSprite.heightDelta*25;
+			display.transform.localPosition = new Vector3(pos.x, delta + pos.y, 1);
 		}
 
 		UpdateGoldDisplay();

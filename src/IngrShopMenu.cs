@@ -36,17 +36,16 @@ public class IngrShopMenu : MonoBehaviour {
 		BankManager bank = GameObject.Find("BankManager").GetComponent<BankManager>();
 		UpdateGold(bank.GetGoldAmount());
 		
-		GameObject go = GameObject.Find("MainScene");
-		if(go != null) {
-			BgSprite sp = go.GetComponent<BgSprite>();
+		GameObject mainScene = GameObject.Find("MainScene");
+		if(mainScene != null) {
+			BgSprite bgSprite = mainScene.GetComponent<BgSprite>();
 
-			Vector3 tt = shop.transform.localPosition;
-			float yy = sp.heightDelta*25;
-			shop.transform.localPosition = new Vector3(tt.x, yy + tt.y, 1);
+			Vector3 shopPos = shop.transform.localPosition;
+			float delta = bgSprite.heightDelta*25;
+			shop.transform.localPosition = new Vector3(shopPos.x, delta + shopPos.y, 1);
 
-			Vector3 tt2 = openAnimation.transform.localPosition;
-			float yy2 = sp.heightDelta*25;
-			openAnimation.transform.localPosition = new Vector3(tt2.x, yy2 + tt2.y, 1);
+			Vector3 openPos = openAnimation.transform.localPosition;
+			openAnimation.transform.localPosition = new Vector3(openPos.x, delta + openPos.y, 1);
 		}
 	}
 

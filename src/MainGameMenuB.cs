@@ -1006,19 +1006,19 @@ public class MainGameMenuB : MonoBehaviour
         float maxx = minx + areaWidth + gridSize * 0.5f;
 
         int lastIndex = slots - 1;
-        int secondPosition = slots - 2;
-        int thirdPosition = slots - 7;
-        int fourthPosition = slots - 8;
+        int secondLastIndex = slots - 2;
+        int rowAboveLastIndex = slots - 7;
+        int rowAboveSecondLastIndex = slots - 8;
 
-        int index1 = slots - 3;
-        int index2 = slots - 9;
+        int thirdLastIndex = slots - 3;
+        int rowAboveThirdLastIndex = slots - 9;
 
         int array_index = 0;
         for (int i = 0; i < slots; i++)
         {
             // The skipped indices are the last three positions of the final row and of the row
             // above it, so a 3x2 block in the bottom-right corner never gets a button.
-            if (i != lastIndex && i != secondPosition && i != thirdPosition && i != fourthPosition && i != index1 && i != index2)
+            if (i != lastIndex && i != secondLastIndex && i != rowAboveLastIndex && i != rowAboveSecondLastIndex && i != thirdLastIndex && i != rowAboveThirdLastIndex)
             {
                 gridSlots[array_index] = new GridLocation();
                 gridSlots[array_index].pos = new Vector2(posx, posy);

@@ -50,10 +50,10 @@ public class ParticleAttractor : MonoBehaviour {
         // Change to Idle initially
         CoinPlayAnimation("goldidle");
 
-        GameObject closeButton = GameObject.Find("TxtGold");
-        if (closeButton != null)
+        GameObject txtGold = GameObject.Find("TxtGold");
+        if (txtGold != null)
         {
-            goldTxtUI = closeButton.GetComponent<GoldAmountUI>();
+            goldTxtUI = txtGold.GetComponent<GoldAmountUI>();
         }
     }
 

@@ -66,19 +66,19 @@ public class SettingMenu : MonoBehaviour {
 	}
 	
 	public void SetEnableSound(bool bOn) {
-		GameObject ca = GameObject.Find("ClickAudio");
-		if(ca) {
-			AudioSource v = ca.GetComponent<AudioSource>();
-			if(v) {
-				v.mute = !bOn;
+		GameObject clickObj = GameObject.Find("ClickAudio");
+		if(clickObj) {
+			AudioSource src = clickObj.GetComponent<AudioSource>();
+			if(src) {
+				src.mute = !bOn;
 			}
 		}
 		
-		GameObject ua = GameObject.Find("UIAudio");
-		if(ua) {
-			AudioSource v = ua.GetComponent<AudioSource>();
-			if(v) {
-				v.mute = !bOn;
+		GameObject uiObj = GameObject.Find("UIAudio");
+		if(uiObj) {
+			AudioSource src = uiObj.GetComponent<AudioSource>();
+			if(src) {
+				src.mute = !bOn;
 			}
 		}
 	}

@@ -52,13 +52,13 @@ public class SocialShare : MonoBehaviour {
 	}
 	void PublishFB()
 	{
-		string rate_url = "com.examplestudio.animalfood";
+		string appid = "com.examplestudio.animalfood";
 		SoomlaProfile.UpdateStory(Provider.FACEBOOK,
 			"Did you download Serve Up?",
 			"Bon Appetit and Serve Up!",
 			"Example Studio",
 			"Bagel and Friends",
-				"https://play.google.com/store/apps/details?id="+rate_url,
+				"https://play.google.com/store/apps/details?id="+appid,
 			"http://www.studio.example/wp-content/uploads/2015/11/icon2-150x150.png",
 			string.Empty); // Pass an optional payload
 	}

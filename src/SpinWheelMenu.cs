@@ -236,13 +236,13 @@ public class SpinWheelMenu : MonoBehaviour
 			}
 			else
 			{
-				bool cond = false;
+				bool givePack = false;
 				
 				// The first pack roll always yields a pack; later ones only 45% of the time,
 				// falling back to coins.
 				if(!bpacksp)
 				{
-					cond = true;
+					givePack = true;
 					bpacksp = true;
 				}
 				else
@@ -250,11 +250,11 @@ public class SpinWheelMenu : MonoBehaviour
 					int spRand = rand.Next(100);
 					if(spRand < 45)
 					{
-						cond = true;
+						givePack = true;
 					}
 				}
 				
-				if(cond)
+				if(givePack)
 				{
 					GameObject pack = Resources.Load("ui/food_get/PackSprite1") as GameObject;
 					prize.sprite = pack.GetComponent<SpriteRenderer>().sprite;

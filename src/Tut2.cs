@@ -10,14 +10,12 @@ public class Tut2 : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		// This local named transform hides the inherited property; display.transform is
-		// unaffected.
-		RectTransform transform = GameObject.Find("Canvas").GetComponent<RectTransform>();
+		RectTransform canvas = GameObject.Find("Canvas").GetComponent<RectTransform>();
 		
 		// Fitted to a 1136-high layout. E.g. canvas height 960: y offset 88, scale about 0.845.
 		float resHeight = 1136;
 		
-		float currentHeight = transform.rect.height;
+		float currentHeight = canvas.rect.height;
 		float diff = resHeight - currentHeight;
 		
 		Vector3 pos = display.transform.localPosition;
