@@ -52,7 +52,7 @@ public class AlertMenu : MonoBehaviour {
     {
         img.sprite = spr;
         // The icon is shown only once a sprite is set, sized to that sprite.
-        img.transform.gameObject.SetActive(true);
+        img.gameObject.SetActive(true);
         img.SetNativeSize();
     }
 

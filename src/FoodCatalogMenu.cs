@@ -45,7 +45,7 @@ public class FoodCatalogMenu : MonoBehaviour {
 		// Rows are culled only once Load has started, so the list is never touched before it is
 		// built.
 		if(optimize && loaded){
-			float posscroll=-scrollPanel.GetComponent<RectTransform>().anchoredPosition.y ;
+			float posscroll=-scrollPanel.anchoredPosition.y ;
 			
 			foreach(Transform child in scrollPanel.transform){
 				float curc = child.GetComponent<RectTransform>().anchoredPosition.y ;
@@ -101,7 +101,7 @@ public class FoodCatalogMenu : MonoBehaviour {
 			pFD.sp1=sp1 ;
 			pFD.sp2=sp2 ;
 			pFD.SetupInfo(info) ;
-			bool selected = (info.foodid == selectedAnim)?true:false ;
+			bool selected = info.foodid == selectedAnim ;
 			pFD.SetSelected(selected) ;
 			pFD.parentMenu=this ;
 			fdList.Add(pFD) ;
@@ -157,7 +157,7 @@ public class FoodCatalogMenu : MonoBehaviour {
 			fd.transform.localScale = new Vector3(1,1,1) ;
 			FoodDisplay pFD = fd.GetComponent<FoodDisplay>() ;
 			pFD.SetupInfo(info) ;
-			bool selected = (info.foodid == selectedAnim)?true:false ;
+			bool selected = info.foodid == selectedAnim ;
 			pFD.SetSelected(selected) ;
 			pFD.parentMenu=this ;
 			fdList.Add(pFD) ;
@@ -236,7 +236,7 @@ public class FoodCatalogMenu : MonoBehaviour {
 			for(int i=0;i<fdList.Count;i++){
 				FoodDisplay fdObj=fdList[i] as FoodDisplay ;
 				// Every row whose foodid matches is selected and all others are cleared.
-				bool selected=(fdObj.food.foodid==selectedId)?true:false ;
+				bool selected=fdObj.food.foodid==selectedId ;
 				fdObj.SetSelected(selected) ;
 			}
 		}

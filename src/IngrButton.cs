@@ -30,7 +30,7 @@ public class IngrButton : MonoBehaviour
     /// ButtonDown.
     /// </summary>
     void Start() {
-        animator = transform.gameObject.transform.GetChild(0).GetComponent<Animator>();
+        animator = transform.GetChild(0).GetComponent<Animator>();
     }
 
     void Update() {

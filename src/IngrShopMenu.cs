@@ -109,10 +109,7 @@ public class IngrShopMenu : MonoBehaviour {
 			IngrManager man = GameObject.Find("IngredientManager").GetComponent<IngrManager>();
 			ArrayList deckA;
 			if(PlayerPrefs.HasKey("firstpack")) {
-				int n = 3;
-				int lv = 1;
-				int total = lv*n;
-				deckA = man.GenRankedPack(total, 297, 2, 1);
+				deckA = man.GenRankedPack(3, 297, 2, 1);
 			} else {
 				deckA = man.GenFirstRankedPack(3, 297, 2, 1);
 				
@@ -147,10 +144,7 @@ public class IngrShopMenu : MonoBehaviour {
 			IngrManager man = GameObject.Find("IngredientManager").GetComponent<IngrManager>();
 			ArrayList deckA;
 			if(PlayerPrefs.HasKey("firstpack")) {
-				int n = 6;
-				int lv = 1;
-				int total = lv*n;
-				deckA = man.GenRankedPack(total, 290, 9, 1);
+				deckA = man.GenRankedPack(6, 290, 9, 1);
 			} else {
 				deckA = man.GenFirstRankedPack(6, 290, 9, 1);
 				
@@ -184,10 +178,7 @@ public class IngrShopMenu : MonoBehaviour {
 			IngrManager man = GameObject.Find("IngredientManager").GetComponent<IngrManager>();
 			ArrayList deckA;
 			if(PlayerPrefs.HasKey("firstpack")) {
-				int n = 3;
-				int lv = 1;
-				int total = lv*n;
-				deckA = man.GenRankedPack(total, 30, 269, 1);
+				deckA = man.GenRankedPack(3, 30, 269, 1);
 			} else {
 				deckA = man.GenFirstRankedPack(3, 30, 269, 1);
 				
@@ -219,8 +210,7 @@ public class IngrShopMenu : MonoBehaviour {
 			breadPanel.SetPackageIcon("ui/food_get/PackSprite4");
 			
 			IngrManager man = GameObject.Find("IngredientManager").GetComponent<IngrManager>();
-			int n = 1;
-			ArrayList deckA = man.GenSpPack(n);
+			ArrayList deckA = man.GenSpPack(1);
 			
 			breadPanel.SetupBread(0, -110, -150);
 			breadPanel.SetupContent(deckA, 400, true);

@@ -327,22 +327,22 @@ public class MainGameMenuB : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        FoodControl.OnClicked += new FoodControl.ClickAction(PrepareNextFood);
-        ParticleAttractor.OnClicked += new ParticleAttractor.ClickAction(ResetCoinEffect);
-        IngrButton.OnClicked += new IngrButton.ClickAction(ClickIngrButton);
+        FoodControl.OnClicked += PrepareNextFood;
+        ParticleAttractor.OnClicked += ResetCoinEffect;
+        IngrButton.OnClicked += ClickIngrButton;
 
-        StartGameControl.OnStart += new StartGameControl.StartAction(GameStart);
-        GameOverControl.OnEndGame += new GameOverControl.EndGameAction(DoneGameOver);
+        StartGameControl.OnStart += GameStart;
+        GameOverControl.OnEndGame += DoneGameOver;
     }
 
     void OnDisable()
     {
-        FoodControl.OnClicked -= new FoodControl.ClickAction(PrepareNextFood);
-        ParticleAttractor.OnClicked -= new ParticleAttractor.ClickAction(ResetCoinEffect);
-        IngrButton.OnClicked -= new IngrButton.ClickAction(ClickIngrButton);
+        FoodControl.OnClicked -= PrepareNextFood;
+        ParticleAttractor.OnClicked -= ResetCoinEffect;
+        IngrButton.OnClicked -= ClickIngrButton;
 
-        StartGameControl.OnStart -= new StartGameControl.StartAction(GameStart);
-        GameOverControl.OnEndGame -= new GameOverControl.EndGameAction(DoneGameOver);
+        StartGameControl.OnStart -= GameStart;
+        GameOverControl.OnEndGame -= DoneGameOver;
     }
 
     public void PrepareNextFood()

@@ -35,15 +35,13 @@ public class MonsterMaskControl : MonoBehaviour {
 	
 	public void HappySprite() {
 		if(String.Compare(img.sprite.name, "powerup_d") != 0) {
-			Sprite spr =  Resources.Load<Sprite>("powerup_d");
-			img.sprite = spr;
+			img.sprite = Resources.Load<Sprite>("powerup_d");
 		}
 	}
 	
 	public void ScarySprite() {
 		if(String.Compare(img.sprite.name, "monster_d2") != 0) {
-			Sprite spr =  Resources.Load<Sprite>("monster_d2");
-			img.sprite = spr;
+			img.sprite = Resources.Load<Sprite>("monster_d2");
 		}
 	}
 }

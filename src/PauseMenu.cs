@@ -19,10 +19,8 @@ public class PauseMenu : MonoBehaviour {
 	
 	private void Start() {
 		SoundManager sm = GameObject.Find("SoundManager").GetComponent<SoundManager>();
-		bool m = sm.musicEnable;
-		bool sfx = sm.sfxEnable;
-		musicToggle.isOn = m;
-		soundToggle.isOn = sfx;
+		musicToggle.isOn = sm.musicEnable;
+		soundToggle.isOn = sm.sfxEnable;
 		
 		BgSprite sp = GameObject.Find("MainScene").GetComponent<BgSprite>();
 		img.transform.localPosition = new Vector3(1, 280*sp.screenScale, 1);

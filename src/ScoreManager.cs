@@ -96,9 +96,8 @@ public class ScoreManager : MonoBehaviour {
 
     public void IncrFoodCnt(int level)
     {
-        int val = 100;
         // Each food adds 100 × level now. FinalizeGame adds another 250 per food.
-        finalScore += val * level;
+        finalScore += 100 * level;
         foodAnimalCnt++;
     }
 
@@ -167,7 +166,7 @@ public class ScoreManager : MonoBehaviour {
         // 200 level points, 1 normal ingredient, 2 foods: 200 + 121 - 100 = 221, then + 100 + 500
         // = 821.
         int safeMultiplier = maxCombo > 0 ? maxCombo : 1;
-        finalScore += (int)((safeMultiplier) * gameTime) - 50 * foodMonsterCnt;
+        finalScore += (int)(safeMultiplier * gameTime) - 50 * foodMonsterCnt;
 
         // With no normal ingredient, everything earned so far is dropped, including level points,
         // combo × time and the monster penalty.

@@ -12,10 +12,8 @@ public class SettingMenu : MonoBehaviour {
 	
 	private void Awake() {
 		SoundManager sm = GameObject.Find("SoundManager").GetComponent<SoundManager>();
-		bool m = sm.musicEnable;
-		bool sfx = sm.sfxEnable;
-		musicToggle.isOn = m;
-		soundToggle.isOn = sfx;
+		musicToggle.isOn = sm.musicEnable;
+		soundToggle.isOn = sm.sfxEnable;
 		
 		transAnimator = GetComponent<Animator>();
 	}

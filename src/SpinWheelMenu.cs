@@ -132,8 +132,7 @@ public class SpinWheelMenu : MonoBehaviour
 			else
 			{
 				
-				float delta = Time.deltaTime;
-				s += a * delta;
+				s += a * Time.deltaTime;
 		    }
 
 			if(trailOff==true)

@@ -59,7 +59,7 @@ public class StatsManager : MonoBehaviour
 			totalTime += currTime;
 			numEntries++;
 
-			avgTime = totalTime / (float)numEntries;
+			avgTime = totalTime / numEntries;
 
 			if(currTime < fastest)
 			{

@@ -29,10 +29,7 @@ public class Tut2 : MonoBehaviour
 	
 	void Localize()
 	{
-		string txt1 = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut2.Msg1");
-		string txt2 = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut2.Msg2");
-		
-		msg1.text = txt1;
-		msg2.text = txt2;
+		msg1.text = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut2.Msg1");
+		msg2.text = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut2.Msg2");
 	}
 }

@@ -36,13 +36,9 @@ public class Tut2M : MonoBehaviour
 	/// </summary>
 	public void LocalizeTut1()
 	{
-		string txt1 = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut1.Msg1");
-		string txt2 = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut1.Msg2");
-		string txt3 = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut1.Msg3");
-		
-		msg1.text = txt1;
-		msg2.text = txt2;
-		msg3.text = txt3;
+		msg1.text = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut1.Msg1");
+		msg2.text = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut1.Msg2");
+		msg3.text = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut1.Msg3");
 	}
 	
 	/// <summary>
@@ -50,10 +46,7 @@ public class Tut2M : MonoBehaviour
 	/// </summary>
 	public void LocalizeTut2()
 	{
-		string txt1 = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut2.Msg1");
-		string txt2 = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut2.Msg2");
-		
-		msg1.text = txt1;
-		msg2.text = txt2;
+		msg1.text = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut2.Msg1");
+		msg2.text = SmartLocalization.LanguageManager.Instance.GetTextValue("Tut2.Msg2");
 	}
 }
