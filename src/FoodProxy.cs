@@ -92,9 +92,9 @@ public class FoodProxy : MonoBehaviour {
         PlayState("idle");
     }
 
-    public void ChangeState(int newState)
+    public void ChangeState(FoodState newState)
     {
-        PlayState(stateNames[newState]);
+        PlayState(stateNames[(int)newState]);
     }
 
     public void Hurry()
@@ -129,7 +129,7 @@ public class FoodProxy : MonoBehaviour {
     public void Eat()
     {
         eatCnt++;
-        ChangeState((int)FoodState.CharStateFeed);
+        ChangeState(FoodState.CharStateFeed);
     }
 
     public int GetCurrWantCnt()
@@ -166,7 +166,7 @@ public class FoodProxy : MonoBehaviour {
 
     public void Kill()
     {
-        ChangeState((int)FoodState.CharStateComplete);
+        ChangeState(FoodState.CharStateComplete);
         StartCoroutine(KillOnTimer());
     }
 

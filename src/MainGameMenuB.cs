@@ -476,7 +476,7 @@ public class MainGameMenuB : MonoBehaviour
                     {
                         DoPowerUp(pow_index);
                         RemoveButton(targetButton);
-                        foodAvatar.ChangeState(1);
+                        foodAvatar.ChangeState(FoodState.CharStateFeed);
                         ProcessCombo();
                     }
                     else if (targetButton.GetIsSpIngr())
@@ -484,7 +484,7 @@ public class MainGameMenuB : MonoBehaviour
                         ingrMgr.IncrIngr(targetButton.GetCurrIngr(), 1);
                         scoreMgr.IncrIngrCnt();
                         RemoveButton(targetButton);
-                        foodAvatar.ChangeState(1);
+                        foodAvatar.ChangeState(FoodState.CharStateFeed);
                         ProcessCombo();
                     }
                     else
@@ -798,7 +798,7 @@ public class MainGameMenuB : MonoBehaviour
         foodList.Add(foodAvatar);
         AssignWantFood(foodAvatar);
 
-        wantView.SetShutSpeed(mMinSwipeDist);
+        wantView.SetShutSpeed(50.0f);
         wantView.CloseWindow(true);
         wantView.SetLock(true);
 
@@ -909,7 +909,7 @@ public class MainGameMenuB : MonoBehaviour
         DropAnimal();
         
 
-        wantView.SetShutSpeed(mMinSwipeDist);
+        wantView.SetShutSpeed(50.0f);
         wantView.SetEnableUpdate(true);
         wantView.SetShow(true);
         wantView.SetLock(true);

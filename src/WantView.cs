@@ -24,7 +24,7 @@ public class WantView : MonoBehaviour
 	private Animator windowAnimator;
 	private bool viewlock = false;
 
-	private WindowMode windowMode = 0;
+	private WindowMode windowMode = WindowMode.WM_CLOSED;
 
 	private RectTransform winTransform;
 
