@@ -197,7 +197,7 @@ public class GameOverMenu : MonoBehaviour {
 		}
 	}
 	
-	// turn off all button opertable (raycast taget)
+	// turn off all buttons operable (raycast target)
 	// move in ui menu
 	public void MoveIn() {
 		SetEnableButtons(false);
