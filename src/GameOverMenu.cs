@@ -197,7 +197,7 @@ public class GameOverMenu : MonoBehaviour {
 		}
 	}
 	
-	// turn off all buttons operable (raycast target)
+	// turn off all buttons (raycast target)
 	// move in ui menu
 	public void MoveIn() {
 		SetEnableButtons(false);
